@@ -66,8 +66,9 @@ namespace de.ZalmeZo
 		public static Flug GetFlug(long FlugNr) 
 		{ 
 			DbDataReader dr = new de.ZalmeZo.DAL.Flug_DataManager().GetFlug_DR(FlugNr); 
-			// The reader is used at once without a Read call; the new flight also replaces any
+			// Read moves the reader onto the flight's row; the new flight also replaces any
 			// flight with this number in the shared list.
+			dr.Read();
 			Flug flug = new Flug(FlugNr.ToString(), dr["fl_abflugort"].ToString(), dr["fl_zielort"].ToString()); 
 			return flug; 
 		}
@@ -145,6 +146,19 @@ namespace de.ZalmeZo.Properties
                 // The value comes from the application configuration, with the default given in
                 // the attribute above.
                 return ((string)(this["ZalmeZo_DALBL_x_y_BrivaTo_Flugplan_Webservice"]));
+            }
+        }
+
+        /// <summary>
+        /// Die Verbindungszeichenfolge der ZalmeZo-Datenbank, die der Data-Access-Layer verwendet.
+        /// </summary>
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.ConnectionString)]
+        [global::System.Configuration.DefaultSettingValueAttribute("Host=localhost;Port=5432;Database=zalmezo;Username=postgres")]
+        public string ZalmeZoConnectionString {
+            get {
+                return ((string)(this["ZalmeZoConnectionString"]));
             }
         }
     }
