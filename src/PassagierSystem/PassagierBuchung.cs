@@ -88,6 +88,7 @@ namespace de.ZalmeZo.PassagierSystem
             {
                 throw new PassagierNichtAufFlugGebucht(PID + "/" + Flugnummer);
             }
+            _AktuellerFlug = Fluege[Flugnummer];
             if (CheckInEnde != null)
             {
                 CheckInEnde(this);
