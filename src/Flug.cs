@@ -65,12 +65,14 @@ namespace de.ZalmeZo
 		
 		public static Flug GetFlug(long FlugNr) 
 		{ 
-			DbDataReader dr = new de.ZalmeZo.DAL.Flug_DataManager().GetFlug_DR(FlugNr); 
-			// Read moves the reader onto the flight's row; the new flight also replaces any
-			// flight with this number in the shared list.
-			dr.Read();
-			Flug flug = new Flug(FlugNr.ToString(), dr["fl_abflugort"].ToString(), dr["fl_zielort"].ToString()); 
-			return flug; 
+			using (DbDataReader dr = new de.ZalmeZo.DAL.Flug_DataManager().GetFlug_DR(FlugNr))
+			{
+				// Read moves the reader onto the flight's row; the new flight also replaces any
+				// flight with this number in the shared list. Disposing the reader closes its connection.
+				dr.Read();
+				Flug flug = new Flug(FlugNr.ToString(), dr["fl_abflugort"].ToString(), dr["fl_zielort"].ToString()); 
+				return flug; 
+			}
 		}
 		 
         public override string ToString()

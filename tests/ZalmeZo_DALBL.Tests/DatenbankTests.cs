@@ -59,6 +59,20 @@ namespace de.ZalmeZo.Tests
             Flug flug = Flug.GetFlug(8001);
             Assert.Equal("von Frankfurt nach Ziel 8001", flug.ToString());
             Assert.Same(flug, Flug.Fluege["8001"]);
+
+            // Mit nur einer Verbindung im Pool geht es nur weiter, wenn GetFlug seinen Reader schließt.
+            string alt = Properties.Settings.Default.ZalmeZoConnectionString;
+            Properties.Settings.Default["ZalmeZoConnectionString"] = alt + ";Maximum Pool Size=1;Timeout=2";
+            try
+            {
+                Assert.Throws<System.InvalidOperationException>(() => Flug.GetFlug(8999));
+                Flug.GetFlug(8001);
+                Assert.Equal("von Frankfurt nach Ziel 8001", Flug.GetFlug(8001).ToString());
+            }
+            finally
+            {
+                Properties.Settings.Default["ZalmeZoConnectionString"] = alt;
+            }
         }
 
         [Fact]
