@@ -39,8 +39,8 @@ namespace de.ZalmeZo
 
             // A flight number is unique in the shared list: a newer flight with the same number
             // replaces the older entry instead of making Add throw.
-            if (Fluege.ContainsKey(this.FlugNr.ToString())) Fluege.Remove(this.FlugNr.ToString());
-            Fluege.Add(this.FlugNr.ToString(), this);
+            if (Fluege.ContainsKey(this.FlugNr)) Fluege.Remove(this.FlugNr);
+            Fluege.Add(this.FlugNr, this);
         }
 
         /// <summary>
