@@ -101,7 +101,6 @@ namespace de.ZalmeZo
             // plain activation count instead.
             try
             {
-                string appId = ContextUtil.ApplicationId.ToString();
                 return Aktivierungen + " " +
                 String.Format("Komponente im Application Server: {0}\n" +
                 "Instance: {1}\nContext: {2}\n",
