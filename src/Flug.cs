@@ -70,8 +70,7 @@ namespace de.ZalmeZo
 				// Read moves the reader onto the flight's row; the new flight also replaces any
 				// flight with this number in the shared list. Disposing the reader closes its connection.
 				dr.Read();
-				Flug flug = new Flug(FlugNr.ToString(), dr["fl_abflugort"].ToString(), dr["fl_zielort"].ToString()); 
-				return flug; 
+				return new Flug(FlugNr.ToString(), dr["fl_abflugort"].ToString(), dr["fl_zielort"].ToString()); 
 			}
 		}
 		 
