@@ -111,9 +111,7 @@ namespace de.ZalmeZo.PassagierSystem
 			// Booking through the database uses PID, so it should only be called on a passenger
 			// built with a name.
 			DAL.Passagier_DataManager passMan = new DAL.Passagier_DataManager();
-			long buchung_ID=passMan.Buchung(this.PID, Flugnummer);
-			
-			return buchung_ID;
+			return passMan.Buchung(this.PID, Flugnummer);
 		}
 		
 		/// <summary>
@@ -133,15 +131,13 @@ namespace de.ZalmeZo.PassagierSystem
 		public long AlleBuchungenLoeschen()
 		{
 			DAL.Passagier_DataManager passMan = new DAL.Passagier_DataManager();
-			long anzBuchungen = passMan.AlleBuchungenLoeschen(this.PID);
-			return anzBuchungen;
+			return passMan.AlleBuchungenLoeschen(this.PID);
 		}
 	
 		public System.Data.Common.DbDataReader AlleBuchungen()
 		{
 			DAL.Passagier_DataManager passMan = new DAL.Passagier_DataManager();
-			System.Data.Common.DbDataReader dr = passMan.AlleBuchungen(this.PID);
-			return dr;
+			return passMan.AlleBuchungen(this.PID);
 		}
 						
 	}
